@@ -11,13 +11,13 @@ public class SaveTime : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		sw = new StreamWriter("PreviousScores.txt");
-		sr = new StreamReader("PreviousScores.txt");
+		sr = File.Exists("PreviousScores.txt") ? new StreamReader("PreviousScores.txt") : StreamReader.Null;
 
-		for(int i = 0; i >= 9; i++)
+		for(int i = 0; i <= 9 && !sr.EndOfStream; i++)
 		{
-			times[i] = int.Parse(sr.ReadLine());
+			times.Add(float.Parse(sr.ReadLine()));
 		}
+		sr.Close();
 	}
 	
 	// Update is called once per frame
@@ -31,11 +31,13 @@ public class SaveTime : MonoBehaviour
 		times.Add(ac.time);
 		times.Sort ();
 		times.Reverse ();
+		sw = new StreamWriter("PreviousScores.txt");
 
-		for(int i = 0; i >= 9; i++)
+		for(int i = 0; i <= 9 && i < times.Count; i++)
 		{
 			sw.WriteLine(times[i]);
 		}
+		sw.Close();
 	}
 
 
