@@ -53,10 +53,9 @@ public static class Play
 			Put("Respawn", x, 0, 20, new FruitBags { bagSize = 2, Straw = Fruit(pl), Apple = Fruit(pl), Orange = Fruit(pl), Grape = Fruit(pl), Banana = Fruit(pl), Peach = Fruit(pl), Pear = Fruit(pl), Water = Fruit(pl) });
 	}
 
-	// the fruit in play
-	public static GameObject[] Fruit() => GameObject.all.Where(g => g.activeInHierarchy && g.GetComponent<FruitObject>() != null).ToArray();
+	public static GameObject[] FruitInPlay() => GameObject.all.Where(g => g.activeInHierarchy && g.GetComponent<FruitObject>() != null).ToArray();
 
-	static string Screen() => Application.loadedLevelName + (Application.loadedLevelName == "Title" ? "" : $" time {timer.text} stars {stars.Count(s => s.activeInHierarchy)} fruit {Fruit().Length}"
+	static string Screen() => Application.loadedLevelName + (Application.loadedLevelName == "Title" ? "" : $" time {timer.text} stars {stars.Count(s => s.activeInHierarchy)} fruit {FruitInPlay().Length}"
 		+ (win.enabled ? " WIN" : "") + (lose.enabled ? " LOSE" : "") + $" hand {hand.transform.position.x:0.0}");
 
 	public static void Main()

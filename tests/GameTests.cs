@@ -28,9 +28,9 @@ public class GameTests
 	// takes all fruit but one out of play
 	static GameObject OneFruit()
 	{
-		foreach (var fruit in Play.Fruit().Skip(1))
+		foreach (var fruit in Play.FruitInPlay().Skip(1))
 			fruit.SetActive(false);
-		return Play.Fruit().Single();
+		return Play.FruitInPlay().Single();
 	}
 
 	[Fact]
@@ -101,7 +101,7 @@ public class GameTests
 		Run(0.9f);
 		Assert.True(fruit.activeInHierarchy);
 		Run(0.2f);
-		Assert.True(Play.Fruit().Single().transform.position.z > 19);
+		Assert.True(Play.FruitInPlay().Single().transform.position.z > 19);
 		Assert.Equal(3, Find<PlayerObject>("Player").health);
 	}
 
@@ -114,7 +114,7 @@ public class GameTests
 		var player = Find<PlayerObject>("Player");
 		Run(40, () => player.health < 3);
 		Assert.Equal((2, 1f), (player.Stars.Count(s => s.activeInHierarchy), Time.timeScale));
-		Assert.True(Play.Fruit().Single().transform.position.z > 19);
+		Assert.True(Play.FruitInPlay().Single().transform.position.z > 19);
 		Run(40, () => player.health == 0);
 		Assert.Equal((true, 0f, false), (player.loseScreen.enabled, Time.timeScale, player.Stars.Any(s => s.activeInHierarchy)));
 	}
@@ -135,13 +135,14 @@ public class GameTests
 	public void PoolReusesFruitOutOfPlayBeforeCloningUpToItsCap()
 	{
 		Load("Scene1");
-		var bags = Find<FruitBags>("Respawn").ListofBags;
+		var fruitBags = Find<FruitBags>("Respawn");
+		var bags = fruitBags.ListofBags;
 		foreach (var fruit in bags.SelectMany(bag => bag.Skip(1)))
 			fruit.SetActive(false);
-		Find<FruitBags>("Respawn").GetNextFruit();
+		fruitBags.GetNextFruit();
 		Assert.Equal((16, 1), (bags.Sum(bag => bag.Count), bags.Sum(bag => bag.Count(f => f.activeInHierarchy))));
 		for (int i = 0; i < 40; i++)
-			Find<FruitBags>("Respawn").GetNextFruit();
+			fruitBags.GetNextFruit();
 		Assert.Equal(4, bags.Max(bag => bag.Count));
 	}
 
