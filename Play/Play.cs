@@ -1,4 +1,4 @@
-// Play does the Unity player's part: it builds the scenes in code and turns typed commands into input and frames.
+// The Unity player's part: it builds the scenes in code and turns typed commands into input and frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ public static class Play
 		return g;
 	}
 
-	// fruit flies from the far spawn spots past the hand at the player; the camera looks down
+	// fruit flies from the spawn spots past the hand at the player
 	static void Level(bool endlessScene)
 	{
 		Put("MainCamera", 0, 20, 0, new Camera()).transform.forward = new Vector3(0, -1, 0);

@@ -1,4 +1,4 @@
-// The jobs of shared/JOBS.md on the scenes Play builds; one class, as the stand-in is one world and tests must not overlap.
+// One class: the tests share the stand-in's one world.
 using System;
 using System.IO;
 using System.Linq;
@@ -100,8 +100,12 @@ public class GameTests
 		Assert.Equal(0, fruit.GetComponent<FruitObject>().health);
 		Run(0.9f);
 		Assert.True(fruit.activeInHierarchy);
+		// hit again
+		fruit.transform.position = Find<HandObject>("Mouse").transform.position;
 		Run(0.2f);
 		Assert.True(Play.FruitInPlay().Single().transform.position.z > 19);
+		Run(1);
+		Assert.Single(Play.FruitInPlay());
 		Assert.Equal(3, Find<PlayerObject>("Player").health);
 	}
 
@@ -138,9 +142,12 @@ public class GameTests
 		var fruitBags = Find<FruitBags>("Respawn");
 		var bags = fruitBags.ListofBags;
 		foreach (var fruit in bags.SelectMany(bag => bag.Skip(1)))
+		{
+			fruit.GetComponent<FruitObject>().health = 0;
 			fruit.SetActive(false);
+		}
 		fruitBags.GetNextFruit();
-		Assert.Equal((16, 1), (bags.Sum(bag => bag.Count), bags.Sum(bag => bag.Count(f => f.activeInHierarchy))));
+		Assert.Equal((16, 1), (bags.Sum(bag => bag.Count), bags.SelectMany(bag => bag).Single(f => f.activeInHierarchy).GetComponent<FruitObject>().health));
 		for (int i = 0; i < 40; i++)
 			fruitBags.GetNextFruit();
 		Assert.Equal(4, bags.Max(bag => bag.Count));

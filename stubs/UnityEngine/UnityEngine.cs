@@ -29,7 +29,7 @@ public static class Mathf { public static float Clamp(float value, float min, fl
 public static class Random
 {
 	static System.Random random = new();
-	// min included, max left out, also where min > max
+	// max left out, also where min > max
 	public static int Range(int min, int max) => min <= max ? random.Next(min, max) : max + 1 + random.Next(min - max);
 }
 
@@ -178,7 +178,7 @@ public class Component : Object
 	internal virtual void Tick(float seconds) { }
 }
 
-// no object has a parent here, and of rotation only forward is kept
+// no parents; of rotation only forward is kept
 public class Transform : Component
 {
 	public Vector3 position, forward = new Vector3(0, 0, 1);
@@ -191,14 +191,17 @@ public class MonoBehaviour : Component
 {
 	// no child objects here: the object's own
 	public T GetComponentInChildren<T>() => GetComponent<T>();
-	public void Invoke(string method, float delay) => Application.Step(null, Later(method, delay));
+	int cancels;
+	public void Invoke(string method, float delay) => Application.Step(null, Later(method, delay, cancels));
+	public void CancelInvoke() => cancels++;
 	public void StartCoroutine(string method) => StartCoroutine((IEnumerator)Call(method));
 	public void StartCoroutine(IEnumerator routine) => Application.Step(this, routine);
 
-	IEnumerator Later(string method, float delay)
+	IEnumerator Later(string method, float delay, int cancelsThen)
 	{
 		yield return new WaitForSeconds(delay);
-		Call(method);
+		if (cancelsThen == cancels)
+			Call(method);
 	}
 
 	// as in Unity, an exception is logged and the game goes on
@@ -213,11 +216,10 @@ public class Rigidbody : Component
 {
 	public Vector3 velocity;
 	public bool freezeRotation;
-	public float mass = 1;
-	// Unity's default force mode over one fixed step of 0.02 s
-	public void AddForce(Vector3 force) => velocity += force * (0.02f / mass);
+	// Unity's default force mode over one fixed step of 0.02 s, mass 1
+	public void AddForce(Vector3 force) => velocity += force * 0.02f;
 	public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-	// rotation is not modelled: torque turns nothing
+	// rotation is not modelled
 	public void AddTorque(float x, float y, float z) { }
 	internal override void Tick(float seconds) => transform.position += velocity * seconds;
 }
@@ -228,8 +230,8 @@ public class CapsuleCollider : Collider { public float height = 2; }
 public class BoxCollider : Collider { }
 public class Canvas : Component { }
 
-// there is no sound device: it only notes that it plays
-public class AudioSource : Component { public bool isPlaying; public void Play() => isPlaying = true; }
+// there is no sound device
+public class AudioSource : Component { public void Play() { } }
 
 public class Camera : Component
 {
@@ -238,7 +240,7 @@ public class Camera : Component
 	public Ray ScreenPointToRay(Vector3 point) => new Ray { origin = transform.position + new Vector3(point.x, point.y, 0), direction = transform.forward };
 }
 
-// the animator is its own state: "Base.Idle", or a triggered clip for length seconds
+// its own state: "Base.Idle", or a triggered clip for length seconds
 public class Animator : Component
 {
 	public float length = 1;

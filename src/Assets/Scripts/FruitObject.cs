@@ -10,6 +10,7 @@ public class FruitObject : MonoBehaviour
 	private Vector3 origin;
 
 	public int health;
+	int startHealth;
 
 	public float deathTimer = 1;
 
@@ -40,6 +41,7 @@ public class FruitObject : MonoBehaviour
 		transform.LookAt(pl.transform.position);
 
 		gameObject.SetActive(true);
+		health = startHealth;
 
 		rigid.freezeRotation = true;
 
@@ -48,6 +50,11 @@ public class FruitObject : MonoBehaviour
 		spawnIn();
 
 		Invoke ("startMoving", spawnTime);
+	}
+
+	void Awake ()
+	{
+		startHealth = health;
 	}
 
 	void spawnIn()
@@ -131,6 +138,7 @@ public class FruitObject : MonoBehaviour
 
 	void DeactiveFruit()
 	{
+		CancelInvoke ();
 		gameObject.SetActive(false);
 		fb.GetNextFruit ();
 
