@@ -33,18 +33,16 @@ public class HandObject : MonoBehaviour
 			{
 
 			//help get a specific location / an axis position
-			Vector3 temp = hit.point;
+			Vector3 point = hit.point;
 			
 			//puts the the desired location / axis position into a temporary vector 
-			Vector3 temp2 = new Vector3(temp.x, height, transform.position.z);
+			Vector3 target = new Vector3(point.x, height, transform.position.z);
 			
-			//flies to the temp vector perfectly
-			Vector3 temp1 = Vector3.Lerp(transform.position, temp2, tracking * Time.deltaTime);
+			//flies to the target vector perfectly
+			Vector3 step = Vector3.Lerp(transform.position, target, tracking * Time.deltaTime);
 			
 			//stays on the correct axis
-			Vector3 temp0 = new Vector3(Mathf.Clamp(temp1.x, minimumX, maximumX), height, transform.position.z);
-
-			transform.position = new Vector3(temp0.x, height, transform.position.z);
+			transform.position = new Vector3(Mathf.Clamp(step.x, minimumX, maximumX), height, transform.position.z);
 			}
 			
 			
