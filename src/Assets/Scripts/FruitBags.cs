@@ -120,9 +120,9 @@ public class FruitBags : MonoBehaviour
 	{
 		if (fruitType.Count < bagSize + 2) 
 		{
-			GameObject clone = (GameObject)Instantiate(fruitType[0].gameObject,
-			                                           fruitType[0].transform.localPosition,
-			                                           fruitType[0].transform.localRotation) as GameObject;
+			GameObject clone = Instantiate(fruitType[0].gameObject,
+			                               fruitType[0].transform.localPosition,
+			                               fruitType[0].transform.localRotation) as GameObject;
 			clone.GetComponent<FruitObject>().initilize();
 			fruitType.Add(clone);
 		}
