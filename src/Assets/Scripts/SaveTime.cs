@@ -26,9 +26,9 @@ public class SaveTime : MonoBehaviour
 	
 	}
 
-	public void saveTime(EndlessPlayer ac)
+	public void saveTime(EndlessPlayer player)
 	{
-		times.Add(ac.time);
+		times.Add(player.time);
 		times.Sort ();
 		times.Reverse ();
 		sw = new StreamWriter("PreviousScores.txt");
